@@ -1,0 +1,7 @@
+// Stand-in for TextMeshPro's UI label.
+namespace TMPro;
+
+public class TextMeshProUGUI : UnityEngine.Component
+{
+	public string text;
+}
