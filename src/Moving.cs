@@ -76,7 +76,7 @@ public class Moving : MonoBehaviour
 		Debug.DrawRay(transform.position + Vector3.up, acceleration, Color.cyan);
 
 		//Overrides the build in phone controls to quit the app
-		if (Input.GetKeyDown(KeyCode.Escape))
+		if (Input.GetKey(KeyCode.Escape))
 		{
 			Application.Quit();
 		}
@@ -139,7 +139,7 @@ public class Moving : MonoBehaviour
 		{
 			spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 		}
-		if (Mathf.Abs(player.transform.position.y) <= Mathf.Abs(spawnPosition.y) + 1)
+		if (Mathf.Abs(player.transform.position.z) <= Mathf.Abs(spawnPosition.z) + 1)
 		{
 			spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 		}
@@ -163,7 +163,7 @@ public class Moving : MonoBehaviour
 		{
 			spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 		}
-		if (Mathf.Abs(player.transform.position.y) <= Mathf.Abs(spawnPosition.y) + 1)
+		if (Mathf.Abs(player.transform.position.z) <= Mathf.Abs(spawnPosition.z) + 1)
 		{
 			spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 		}

@@ -59,9 +59,9 @@ public enum KeyCode { Escape }
 public static class Input
 {
 	public static Vector3 acceleration;
-	// Set by the start program; pressed for one frame
+	// Set by the start program; held for one frame
 	public static KeyCode? keyDown;
-	public static bool GetKeyDown(KeyCode key) => keyDown == key;
+	public static bool GetKey(KeyCode key) => keyDown == key;
 }
 
 public static class Time

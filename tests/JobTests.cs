@@ -96,6 +96,11 @@ public class JobTests
 		Assert.Empty(All("Enemy"));
 		Collect(1);
 		Assert.Single(All("Enemy"));
+		// A spawn by the ball along z is drawn again: near the wall at z 4, few enemies land by it
+		Ball.transform.position = new Vector3(0, 0.5f, 4);
+		for (int i = 0; i < 400; i++)
+			Ball.SendMessage("EnemySpawner");
+		Assert.InRange(All("Enemy").Count(e => Mathf.Abs(e.transform.position.z) >= 3), 0, 60);
 	}
 
 	[Fact]
