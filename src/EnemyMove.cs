@@ -3,7 +3,7 @@ using UnityEngine;
 public class EnemyMove : MonoBehaviour
 {
 	//Movement
-	private Rigidbody rb2;
+	private Rigidbody rb;
 	/// <summary>
 	/// Scales the random direction into a force of at most about 2 per physics step on each axis.
 	/// </summary>
@@ -14,7 +14,7 @@ public class EnemyMove : MonoBehaviour
 	void Start()
 	{
 		//Gets a reference to the Rigidbody component.
-		rb2 = GetComponent<Rigidbody>();
+		rb = GetComponent<Rigidbody>();
 
 		//Makes changes in trajectory
 		movement.Set(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
@@ -24,7 +24,7 @@ public class EnemyMove : MonoBehaviour
 	void FixedUpdate()
 	{
 		//Pushes around the enemy
-		rb2.AddForce((movement.x * speed), (movement.y * speed), (movement.z * speed));
+		rb.AddForce((movement.x * speed), (movement.y * speed), (movement.z * speed));
 	}
 
 	/// <summary>

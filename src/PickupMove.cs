@@ -3,11 +3,11 @@ using UnityEngine;
 public class PickupMove : MonoBehaviour
 {
 	//Movement
-	private Rigidbody rb2;
+	private Rigidbody rb;
 	/// <summary>
 	/// The player object is looked up by tag, so exactly one object must carry the "Player" tag.
 	/// </summary>
-	private GameObject obj;
+	private GameObject player;
 	float speed = 2f;
 	Vector3 movement = new Vector3();
 
@@ -15,10 +15,10 @@ public class PickupMove : MonoBehaviour
 	void Start()
 	{
 		//looks for reference to score in player
-		obj = GameObject.FindGameObjectWithTag("Player");
+		player = GameObject.FindGameObjectWithTag("Player");
 
 		//Gets a reference to the Rigidbody component.
-		rb2 = GetComponent<Rigidbody>();
+		rb = GetComponent<Rigidbody>();
 
 		//Makes changes in trajectory
 		movement.Set(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
@@ -30,10 +30,10 @@ public class PickupMove : MonoBehaviour
 	void FixedUpdate()
 	{
 		//Moves the pickup after 10th pick-up
-		if (obj.GetComponent<Moving>().pickupCount > 10)
+		if (player.GetComponent<Moving>().pickupCount > 10)
 		{
 			//Pushes around the pickup
-			rb2.AddForce((movement.x * speed), (movement.y * speed), (movement.z * speed));
+			rb.AddForce((movement.x * speed), (movement.y * speed), (movement.z * speed));
 		}
 	}
 
