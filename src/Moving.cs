@@ -133,9 +133,8 @@ public class Moving : MonoBehaviour
 		spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 
 		//Generates new coordinates if the player is near
-		Vector3 playerPosition = player.transform.position;
 		// Each check draws a new position at most once and the new position is not checked again.
-		if (Mathf.Abs(playerPosition.x) <= Mathf.Abs(spawnPosition.x) + 1)
+		if (Mathf.Abs(player.transform.position.x) <= Mathf.Abs(spawnPosition.x) + 1)
 		{
 			spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 		}
@@ -158,8 +157,7 @@ public class Moving : MonoBehaviour
 		spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 
 		//Generates new coordinates if the player is near
-		Vector3 playerPosition = player.transform.position;
-		if (Mathf.Abs(playerPosition.x) <= Mathf.Abs(spawnPosition.x) + 1)
+		if (Mathf.Abs(player.transform.position.x) <= Mathf.Abs(spawnPosition.x) + 1)
 		{
 			spawnPosition.Set(Random.Range(-4f, 4f), 0.5f, Random.Range(-4f, 4f));
 		}
