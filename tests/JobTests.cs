@@ -1,4 +1,4 @@
-// One test a job of ../shared/JOBS.md, through the scenes that the start program builds.
+// One test for each of the game's jobs, through the scenes that the start program builds.
 // The engine's state is static, so the tests share one class and run one at a time.
 using System;
 using System.IO;
